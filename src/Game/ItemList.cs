@@ -1,0 +1,12 @@
+namespace WitchTravel4.Game {
+    /// <summary>
+    /// アイテムリスト
+    /// </summary>
+    enum ItemList {
+        HpHeel,
+        MpHeel,
+        OneUp,
+        ContinuePoint,
+        SecretItem
+    }
+}

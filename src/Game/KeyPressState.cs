@@ -1,0 +1,10 @@
+namespace WitchTravel4.Game {
+    /// <summary>
+    /// キーの押され状態
+    /// </summary>
+    enum KeyPressState {
+        NoPress,
+        StartPress,
+        Pressing
+    }
+}

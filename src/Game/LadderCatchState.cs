@@ -1,0 +1,9 @@
+namespace WitchTravel4.Game {
+    /// <summary>
+    /// はしごをつかんでいるか
+    /// </summary>
+    enum LadderCatchState {
+        Not,
+        NowCatch
+    }
+}

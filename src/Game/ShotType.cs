@@ -1,0 +1,8 @@
+namespace WitchTravel4.Game {
+    /// <summary>
+    /// ショットの種別
+    /// </summary>
+    enum ShotType {
+        Player, Enemy
+    }
+}

@@ -1,0 +1,9 @@
+namespace WitchTravel4.Game {
+    /// <summary>
+    /// ぐだってるかどうか
+    /// </summary>
+    enum SlidingState {
+        Not,
+        NowSliding
+    }
+}
