@@ -1,9 +1,23 @@
+using System.Windows.Input;
+
 namespace WitchTravel4.Game {
     /// <summary>
     /// 入力キーたち
     /// </summary>
     public enum UseKey {
-        UpKey, DownKey, RightKey, LeftKey,
-        OkayKey, CancelKey, PauseKey
+        [Value(Key.Up)]
+        UpKey,
+        [Value(Key.Down)]
+        DownKey,
+        [Value(Key.Right)]
+        RightKey,
+        [Value(Key.Left)]
+        LeftKey,
+        [Value(Key.Z)]
+        OkayKey,
+        [Value(Key.X)]
+        CancelKey,
+        [Value(Key.Escape)]
+        PauseKey
     }
 }

@@ -771,7 +771,7 @@ namespace WitchTravel4.Game
             }
             private void BeamDraw(ShotState shot, DrawingContext dc)
             {
-                dc.DrawRectangle(Brushes.OrangeRed, null, new Rect(shot.Point, shot.Size));
+                dc.DrawRectangle(Brushes.OrangeRed, null, shot.BodyRect);
             }
             private void BeamAction(ShotState shot)
             {

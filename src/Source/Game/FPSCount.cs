@@ -10,19 +10,19 @@ namespace WitchTravel4.Game
 		/// <summary>
 		/// FPS が 60 の時を指定します。
 		/// </summary>
-		[Value( "60" )]
+		[Value( 60 )]
 		FPS60,
 
 		/// <summary>
 		/// FPS が 30 の時を指定します。
 		/// </summary>
-		[Value( "30" )]
+		[Value( 30 )]
 		FPS30,
 
 		/// <summary>
 		/// FPS が 15 の時を指定します。
 		/// </summary>
-		[Value( "15" )]
+		[Value( 15 )]
 		FPS15,
 	}
 

@@ -284,7 +284,7 @@ namespace WitchTravel4.Game
 				for ( int y = 0; y < array.GetLength( 1 ); y++ )
 				{
 					BitmapContent content = new BitmapContent();
-					content.Resource = BitmapResource.Dict[ ( BitmapResourceList )( ( int )BitmapResourceList.StageTile1 + map.StageNum ) ];
+					content.Resource = BitmapResource.Dict[ ( BitmapResourceList )( ( int )BitmapResourceList.MapChip0 + map.StageNum ) ];
 					content.Direction = Direction.Right;
 					content.FrameX = x;
 					content.FrameY = y;

@@ -10,25 +10,25 @@ namespace WitchTravel4.Game
 		/// <summary>
 		/// 100% の時を指定します。
 		/// </summary>
-		[Value( "1.0" )]
+		[Value( 1.0 )]
 		Of100,
 
 		/// <summary>
 		/// 50% の時を指定します。
 		/// </summary>
-		[Value( "0.5" )]
+		[Value( 0.5 )]
 		Of50,
 
 		/// <summary>
 		/// 33.3% の時を指定します。
 		/// </summary>
-		[Value( "0.333333333333" )]
+		[Value( 0.333333333333 )]
 		Of33,
 
 		/// <summary>
 		/// 25% の時を指定します。
 		/// </summary>
-		[Value( "0.25" )]
+		[Value( 0.25 )]
 		Of25,
 	}
 

@@ -5417,7 +5417,7 @@ WitchTravel4.Game
 
 			void LaserShotDraw(ShotState shot, DrawingContext dc)
 			{
-				dc.DrawRectangle(Brushes.Black, null, new Rect(shot.Point, shot.Size));
+				dc.DrawRectangle(Brushes.Black, null, shot.BodyRect);
 			}
 
 			void LaserShotAct(ShotState shot)
@@ -5965,7 +5965,7 @@ WitchTravel4.Game
 
 			void LaserDraw(ShotState shot, DrawingContext dc)
 			{
-				dc.DrawRectangle(Brushes.OrangeRed, null, new Rect(shot.Point, shot.Size));
+				dc.DrawRectangle(Brushes.OrangeRed, null, shot.BodyRect);
 			}
 
 			void LaserAct(ShotState shot)
@@ -7851,7 +7851,7 @@ WitchTravel4.Game
 
 			void ThunderDraw(ShotState shot, DrawingContext dc)
 			{
-				dc.DrawRectangle(Brushes.Yellow, null, new Rect(shot.Point, shot.Size));
+				dc.DrawRectangle(Brushes.Yellow, null, shot.BodyRect);
 			}
 
 			void ThunderAct(ShotState shot)
@@ -8388,7 +8388,7 @@ WitchTravel4.Game
 
 			void FireDraw(ShotState shot, DrawingContext dc)
 			{
-				dc.DrawRectangle(Brushes.OrangeRed, null, new Rect(shot.Point, shot.Size));
+				dc.DrawRectangle(Brushes.OrangeRed, null, shot.BodyRect);
 			}
 
 			void FireAct(ShotState shot)
