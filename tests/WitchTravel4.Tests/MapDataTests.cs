@@ -13,7 +13,7 @@ namespace WitchTravel4.Tests
 		/// <summary>TestMap.txt を作業フォルダのマップ 7-2 として置きます。</summary>
 		static void PutTestMap(Func<string, string> change = null)
 		{
-			string text = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestMap.txt"));
+			string text = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestMap.txt")).Replace("\r\n", "\n");
 			Directory.CreateDirectory("リソース/マップ");
 			File.WriteAllText("リソース/マップ/7-2.txt", change == null ? text : change(text));
 		}
