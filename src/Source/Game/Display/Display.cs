@@ -38,6 +38,7 @@ namespace WitchTravel4.Game.Gui
 		/// </summary>
 		public void Show()
 		{
+			Application application = new Application();
 			double scale = WindowSizePercentEx.GetNum( ConfigData.Instance.WindowSizePercent );
 			host.Width = Program.WindowWidth * scale;
 			host.Height = Program.WindowHeight * scale;
@@ -58,7 +59,7 @@ namespace WitchTravel4.Game.Gui
 			timer.Tick += ( sender, e ) => Scene.MainLoop();
 			timer.Start();
 
-			new Application().Run( window );
+			application.Run( window );
 		}
 
 
