@@ -21,7 +21,7 @@ namespace WitchTravel4.Tests
 		}
 
 		[Fact]
-		public void EveryImageHasItsFileAtLeastOneFrameLarge()
+		public void EveryImageHasItsFileAtLeastOneFrameLargeAndEveryBGMItsMp3()
 		{
 			foreach (BitmapResourceList resource in Enum.GetValues(typeof(BitmapResourceList)))
 			{
@@ -31,6 +31,14 @@ namespace WitchTravel4.Tests
 				// マップチップは 背景 | 壁 | はしご の 3 フレーム
 				int frames = resource.ToString().StartsWith("MapChip") ? 3 : 1;
 				Assert.True(size[0] >= resource.GetSize().Width * frames && size[1] >= resource.GetSize().Height, path);
+			}
+			foreach (BGMList bgm in Enum.GetValues(typeof(BGMList)))
+			{
+				string path = Path.Combine(gameFolder, "リソース/bgm/" + (int)bgm + ".mp3");
+				Assert.True(File.Exists(path), path);
+				byte[] head = File.ReadAllBytes(path).Take(3).ToArray();
+				// MPEG オーディオのフレームヘッダ (11 ビットの同期) か ID3 タグ
+				Assert.True((head[0] == 0xFF && (head[1] & 0xE0) == 0xE0) || (head[0] == 'I' && head[1] == 'D' && head[2] == '3'), path);
 			}
 		}
 
