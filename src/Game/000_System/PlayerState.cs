@@ -187,6 +187,7 @@ namespace WitchTravel4.Game
 			ps.AutoScrollProperty = AutoScrollProperty.Not;
 			ps.AutoScrollSpeed = 0;
 			ps.AutoScrollX = 0;
+			ps.snowBoardAutoMoveX = 0;
             this.ScrollEndPoint = new Vector(0d, 0d);
 		}
 

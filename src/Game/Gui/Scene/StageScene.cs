@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -356,7 +357,7 @@ namespace WitchTravel4.Game
 			PlayerState player = PlayerState.Instance;
 			if ( player.IsLive )
 			{
-				ItemState.List.ForEach( obj =>
+				ItemState.List.ToList().ForEach( obj =>
 				{
 					if ( player.GetViewRect().IntersectsWith( obj.BodyRect ) )
 						obj.Action();
@@ -368,7 +369,7 @@ namespace WitchTravel4.Game
 						obj.Action();
 				} );
 
-				EnemyState.List.ForEach( obj =>
+				EnemyState.List.ToList().ForEach( obj =>
 				{
 					if ( player.GetViewRect().IntersectsWith( obj.BodyRect ) )
 					{
@@ -377,7 +378,7 @@ namespace WitchTravel4.Game
 							EnemyState.List.Remove( obj );
 					}
 				} );
-				ShotState.List.ForEach( obj =>
+				ShotState.List.ToList().ForEach( obj =>
 				{
 					if ( player.GetViewRect().IntersectsWith( obj.BodyRect ) )
 						obj.Action( obj );

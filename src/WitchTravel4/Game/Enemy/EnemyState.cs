@@ -4543,18 +4543,18 @@ WitchTravel4.Game
 					moveX += 10;
 					X -= 10;
 
-					if (moveX > 0)
+					if (moveX >= 0)
 					{
 						pattern = nextPattern;
 						MapObjectAction.FindPlayer(this);
 					}
 				}
-				else if (moveX > 0)
+				else
 				{
 					moveX -= 10;
 					X += 10;
 
-					if (moveX < 0)
+					if (moveX <= 0)
 					{
 						pattern = nextPattern;
 						MapObjectAction.FindPlayer(this);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Media;
 using System.Windows;
 using WitchTravel4.Game.Gui;
@@ -315,7 +316,7 @@ namespace WitchTravel4.Game
         /// <param name="guardFunc"></param>
         public static void EnemyAndPlayerShotHit(this EnemyState state, Func<ShotState, bool> guardFunc = null)
         {
-            ShotState.List.ForEach((shot) =>
+            ShotState.List.ToList().ForEach((shot) =>
             {
                 // 弾の攻撃力が０の場合は無視する
                 if (shot.Power == 0) return;
@@ -945,6 +946,8 @@ namespace WitchTravel4.Game
                 if (KeyEventRunner.Keys[UseKey.UpKey].IsKeyDown())
                 {
                     if (state.SlidingState == SlidingState.NowSliding) return;
+                    // 穴に落ちてマップの下に出た場合は梯子を調べない
+                    if (CharaMapEndCheck(state, RectEx.GetMassLeft(body), RectEx.GetMassTop(body))) return;
 
                     // 自分自身の判定が梯子なら
                     if (back[RectEx.GetMassLeft(body), RectEx.GetMassTop(body)].Property == BackViewProperty.Ladder)
