@@ -3,6 +3,7 @@ namespace WitchTravel4.Game
 	using Gui;
 	using Resource;
 	using System.Collections.Generic;
+	using System.IO;
 	using System.Windows;
 	using System.Windows.Media;
 
@@ -21,7 +22,7 @@ namespace WitchTravel4.Game
 			BGMPlayer.Instance.Play(BGMList.Ending);
 
 			// メッセージファイルがあるか
-			if(System.IO.File.Exists(textFile))
+			if(File.Exists(textFile))
 			{
 				// メッセージ生成
 				message = this.CreateMessage();
@@ -31,7 +32,7 @@ namespace WitchTravel4.Game
 		private List<TextContent> CreateMessage()
 		{
 			// メッセージ取得
-			string[] content = System.IO.File.ReadAllLines(textFile);
+			string[] content = File.ReadAllLines(textFile);
 
 			// メッセージに TextContent を追加しまくる
 			var message = new List<TextContent>();

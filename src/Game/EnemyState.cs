@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using WitchTravel4.Game;
 using WitchTravel4.Game.Gui;
 using WitchTravel4.Game.Resource;
 
-namespace
-
-WitchTravel4.Game
+namespace WitchTravel4.Game
 {
 	abstract class EnemyState : StateBase
 	{
@@ -1121,7 +1118,7 @@ WitchTravel4.Game
 					{
 						shotR.Direction = Direction;
 						shotR.Point = Point;
-						shotR.Point.Y += (double)12;
+						shotR.Point.Y += 12;
 						shotR.Resource = BitmapResource.Dict[BitmapResourceList.EnemyShot2];
 						shotR.Render(dc);
 					}
@@ -1191,7 +1188,7 @@ WitchTravel4.Game
 
 			void ShotAdd()
 			{
-				ShotState ss = new ShotState(1, 2, ShotType.Enemy, Direction, X, Y + (double)12);
+				ShotState ss = new ShotState(1, 2, ShotType.Enemy, Direction, X, Y + 12);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
@@ -1475,7 +1472,7 @@ WitchTravel4.Game
 			{
 				EnemyState e = Create(EnemyList.Meteor, true);
 				e.Point = Point;
-				e.Point.Y += (double)12;
+				e.Point.Y += 12;
 				List.Add(e);
 			}
 		}
@@ -2612,7 +2609,7 @@ WitchTravel4.Game
 
 			void ShotAdd()
 			{
-				ShotState ss = new ShotState(1, 2, ShotType.Enemy, Direction, X, Y + (double)12);
+				ShotState ss = new ShotState(1, 2, ShotType.Enemy, Direction, X, Y + 12);
 				ss.Pattern[0] = -4;
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
@@ -2732,7 +2729,7 @@ WitchTravel4.Game
 					x = 20;
 				}
 
-				ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + x, Y + (double)6);
+				ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + x, Y + 6);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
@@ -2943,7 +2940,7 @@ WitchTravel4.Game
 					x = 20;
 				}
 
-				ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + x, Y + (double)6);
+				ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + x, Y + 6);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
@@ -3066,7 +3063,7 @@ WitchTravel4.Game
 
 			void ShotAdd(Direction dir)
 			{
-				ShotState ss = new ShotState(1, 3, ShotType.Enemy, dir, X, Y + (double)12);
+				ShotState ss = new ShotState(1, 3, ShotType.Enemy, dir, X, Y + 12);
 				ss.Pattern[0] = -4;
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
@@ -3206,7 +3203,7 @@ WitchTravel4.Game
 
 			void ShotAdd()
 			{
-				ShotState ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + 6, Y + (double)12);
+				ShotState ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + 6, Y + 12);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
@@ -3461,7 +3458,7 @@ WitchTravel4.Game
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
 
-				ss = new ShotState(0, 2, ShotType.Enemy, Direction.Right, X + (double)20, Y);
+				ss = new ShotState(0, 2, ShotType.Enemy, Direction.Right, X + 20, Y);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
@@ -3682,7 +3679,7 @@ WitchTravel4.Game
 
 			void ShotAdd()
 			{
-				ShotState ss = new ShotState(1, 2, ShotType.Enemy, Direction, X + 6, Y + (double)12);
+				ShotState ss = new ShotState(1, 2, ShotType.Enemy, Direction, X + 6, Y + 12);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ss.Pattern[0] = -10;
@@ -4202,7 +4199,7 @@ WitchTravel4.Game
 
 			void ShotAdd()
 			{
-				ShotState ss = new ShotState(0, 2, ShotType.Enemy, Direction, X, Y + (double)20);
+				ShotState ss = new ShotState(0, 2, ShotType.Enemy, Direction, X, Y + 20);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);
@@ -4314,7 +4311,7 @@ WitchTravel4.Game
 
 			void ShotAdd()
 			{
-				ShotState ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + 5, Y + (double)12);
+				ShotState ss = new ShotState(0, 2, ShotType.Enemy, Direction, X + 5, Y + 12);
 				ss.Draw = ShotDraw;
 				ss.Action = ShotAct;
 				ShotState.List.Add(ss);

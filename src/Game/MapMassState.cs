@@ -1,7 +1,5 @@
 namespace WitchTravel4.Game
 {
-	using WitchTravel4.Game;
-
 	enum BackViewProperty
 	{
 		[Value("back")]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Media;
 using WitchTravel4.Game.Gui;
 using System.IO;
 using WitchTravel4.Game.Resource;
@@ -41,7 +42,7 @@ namespace WitchTravel4.Game
                     Text = strs[i],
                     Offset = new Vector(10, i * 20 + 400),
                     Size = 12,
-                    Brush = System.Windows.Media.Brushes.Aqua
+                    Brush = Brushes.Aqua
                 };
                 list.Add(messageText);
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Media;
 
 using WitchTravel4.Game.Gui;
@@ -74,7 +75,7 @@ namespace WitchTravel4.Game
 
 		TextContent[] CreateMenu()
 		{
-			System.Collections.Generic.List<TextContent> list = new System.Collections.Generic.List<TextContent>();
+			List<TextContent> list = new List<TextContent>();
 			list.Add( new TextContent() { Text = GetHpHeelItemCountString(), Size = 13, Brush = Brushes.Lime, X = 50, Y = 80 } );	// メニュー
 			list.Add( new TextContent() { Text = GetMpHeelItemCountString(), Size = 13, Brush = Brushes.Lime, X = 50, Y = 100 } );
 			list.Add( new TextContent() { Text = PlayerWeapon.NormalShot.GetString(), Size = 13, Brush = Brushes.Lime, X = 50, Y = 150 } );
@@ -162,7 +163,7 @@ namespace WitchTravel4.Game
 		{
 			if ( weapon != PlayerWeapon.NormalShot )
 			{
-				System.Collections.Generic.Dictionary<StageList, StageClearInfo> list = StagePlayData.Instance.StageClearState;
+				Dictionary<StageList, StageClearInfo> list = StagePlayData.Instance.StageClearState;
 				StageList stage = StageList.MaidStage;
 				switch ( weapon )
 				{

@@ -161,12 +161,12 @@ namespace WitchTravel4.Game
 			this.Point = new Vector(0d, 0d);
 			this.RestartAreaNum = 0;
 			this.RestartPoint = new Vector(0d, 0d);
-			this.HpHealItemCount = (0);
-			this.MpHealItemCount = (0);
-			this.IsHpAutoHeal = (false);
-			this.IsMpAutoHeal = (false);
-			this.Weapon = (PlayerWeapon.NormalShot);
-			this.Direction = (Direction.Left);
+			this.HpHealItemCount = 0;
+			this.MpHealItemCount = 0;
+			this.IsHpAutoHeal = false;
+			this.IsMpAutoHeal = false;
+			this.Weapon = PlayerWeapon.NormalShot;
+			this.Direction = Direction.Left;
 		}
 
 		/// <summary>ステージ開始時のプレイヤーの値を初期化する便利ﾒｿｯﾄﾞ</summary>
@@ -383,14 +383,14 @@ namespace WitchTravel4.Game
 					if (this.shotTime == 0)
 					{
 						//空中にいる状態
-						renderer.FrameX = (3);
-						renderer.FrameY = (0);
+						renderer.FrameX = 3;
+						renderer.FrameY = 0;
 					}
 					else
 					{
 						shotTime--;
-						renderer.FrameX = (1);
-						renderer.FrameY = (1);
+						renderer.FrameX = 1;
+						renderer.FrameY = 1;
 					}
 				}
 			}
@@ -450,8 +450,8 @@ namespace WitchTravel4.Game
 		void FrameSliding()
 		{
 			var renderer = this.Renderer;
-			renderer.FrameX = (4);
-			renderer.FrameY = (0);
+			renderer.FrameX = 4;
+			renderer.FrameY = 0;
 		}
 
 		/// <summary>上下はしごのコマの移動を行う</summary>
@@ -467,35 +467,35 @@ namespace WitchTravel4.Game
 					if (this.walk < 4)
 					{
 						//走っている状態
-						renderer.FrameX = (2);
-						renderer.FrameY = (1);
+						renderer.FrameX = 2;
+						renderer.FrameY = 1;
 					}
 					else if (this.walk < 8)
 					{
-						renderer.FrameX = (3);
-						renderer.FrameY = (1);
+						renderer.FrameX = 3;
+						renderer.FrameY = 1;
 					}
 					else if (this.walk == 8)
 					{
 						//走っている状態
-						renderer.FrameX = (3);
-						renderer.FrameY = (1);
-						this.walk = (0);
+						renderer.FrameX = 3;
+						renderer.FrameY = 1;
+						this.walk = 0;
 					}
 				}
 				else
 				{
 					//止まっている状態
-					renderer.FrameX = (2);
-					renderer.FrameY = (1);
+					renderer.FrameX = 2;
+					renderer.FrameY = 1;
 				}
 			}
 			//攻撃している状態
 			else
 			{
 				this.shotTime--;
-				renderer.FrameX = (4);
-				renderer.FrameY = (1);
+				renderer.FrameX = 4;
+				renderer.FrameY = 1;
 			}
 		}
 
@@ -517,28 +517,28 @@ namespace WitchTravel4.Game
                         if (walk < 4)
                         {
                             //走っている状態
-                            renderer.FrameX = (1);
-                            renderer.FrameY = (0);
+                            renderer.FrameX = 1;
+                            renderer.FrameY = 0;
                         }
                         else if (walk < 8)
                         {
-                            renderer.FrameX = (2);
-                            renderer.FrameY = (0);
+                            renderer.FrameX = 2;
+                            renderer.FrameY = 0;
                         }
                         else if (walk == 8)
                         {
                             //走っている状態
-                            renderer.FrameX = (2);
-                            renderer.FrameY = (0);
-                            this.walk = (0);
+                            renderer.FrameX = 2;
+                            renderer.FrameY = 0;
+                            this.walk = 0;
                         }
                     }
 
                     //自動スクロール中は走らない。
                     else
                     {
-                        renderer.FrameX = (0);
-                        renderer.FrameY = (0);
+                        renderer.FrameX = 0;
+                        renderer.FrameY = 0;
                     }
                 }
             }
@@ -546,8 +546,8 @@ namespace WitchTravel4.Game
             else
             {
                 shotTime--;
-                renderer.FrameX = (0);
-                renderer.FrameY = (1);
+                renderer.FrameX = 0;
+                renderer.FrameY = 1;
             }
 		}
 

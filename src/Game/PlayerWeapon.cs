@@ -29,7 +29,7 @@ namespace WitchTravel4.Game
 
 	static class PlayerWeaponEx
 	{
-		static readonly System.Collections.Generic.Dictionary<PlayerWeapon, System.Tuple<String, Int32>> data = ValueAttribute.LoadDict<PlayerWeapon, ValueAttribute, String, Int32>();
+		static readonly Dictionary<PlayerWeapon, Tuple<String, Int32>> data = ValueAttribute.LoadDict<PlayerWeapon, ValueAttribute, String, Int32>();
 
         /// <summary>
         /// ﾌﾟﾚｲﾔｰの武器に対応する文字列を取得します。

@@ -38,7 +38,7 @@ namespace WitchTravel4.Game
         public static bool Load()
         {
             // ファイルが存在するかどうか
-            if (System.IO.File.Exists(fileName))
+            if (File.Exists(fileName))
             {
                 // データを読み込み、インスタンスを再作成
                 using (FileStream fileStream = new FileStream(fileName, FileMode.Open))

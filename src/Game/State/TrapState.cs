@@ -100,7 +100,7 @@ namespace WitchTravel4.Game
         class BeatupWall : TrapState
         {
             bool isBreaked;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 if (!isBreaked)
                 {
@@ -151,7 +151,7 @@ namespace WitchTravel4.Game
         }
         class Needle : TrapState
         {
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap1];
@@ -177,7 +177,7 @@ namespace WitchTravel4.Game
         {
             bool isPlayerHit;
             double? drawPointY;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 if (!isPlayerHit)
                 {
@@ -224,7 +224,7 @@ namespace WitchTravel4.Game
         class SnowBoardSpeedUp : TrapState
         {
             bool isPlayerHit;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -250,7 +250,7 @@ namespace WitchTravel4.Game
         class SnowBoardDelete : TrapState
         {
             bool isPlayerHit;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -281,7 +281,7 @@ namespace WitchTravel4.Game
         class JumpSign : TrapState
         {
             bool isHit;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -326,7 +326,7 @@ namespace WitchTravel4.Game
         class SlidingSign : TrapState
         {
             bool isHit;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -371,7 +371,7 @@ namespace WitchTravel4.Game
         class StarLift : TrapState
         {
             int frame;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -425,7 +425,7 @@ namespace WitchTravel4.Game
         class BreakStarLift : TrapState
         {
             bool isRide;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap4];
@@ -460,7 +460,7 @@ namespace WitchTravel4.Game
         class BeltConveyer : TrapState
         {
             int spriteFrame;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap5];
@@ -501,7 +501,7 @@ namespace WitchTravel4.Game
         class IronBall : TrapState
         {
             int pattern;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap6];
@@ -558,7 +558,7 @@ namespace WitchTravel4.Game
         {
             bool isShow;
             int frameCount=0;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap7];
@@ -604,7 +604,7 @@ namespace WitchTravel4.Game
         {
             bool isShow;
             int frameCount=-50;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap7];
@@ -650,7 +650,7 @@ namespace WitchTravel4.Game
         {
             bool isShow;
             int frameCount=-100;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap7];
@@ -695,7 +695,7 @@ namespace WitchTravel4.Game
         class WindWeak : TrapState
         {
             bool isPlayerHit;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -716,7 +716,7 @@ namespace WitchTravel4.Game
         class WindStrong : TrapState
         {
             bool isPlayerHit;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
             }
             public override void Action()
@@ -737,7 +737,7 @@ namespace WitchTravel4.Game
         class BurningCannon : TrapState
         {
             int frame;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 BitmapRenderer r = this.Renderer;
                 r.Resource = BitmapResource.Dict[BitmapResourceList.Trap8];
@@ -797,7 +797,7 @@ namespace WitchTravel4.Game
         {
             int frame;
             int crashTime;
-            public override void Draw(System.Windows.Media.DrawingContext dc)
+            public override void Draw(DrawingContext dc)
             {
                 if (frame < 2)
                 {
