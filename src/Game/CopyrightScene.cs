@@ -30,8 +30,7 @@ namespace WitchTravel4.Game
         TextContent CreateNameText()
         {
             // 著作名字
-            TextContent nameText = new TextContent();
-            nameText = new TextContent()
+            TextContent nameText = new TextContent()
             {
                 Text = "魔法少女は４度目の旅に出る",
                 Offset = new Vector(432, 120),
@@ -48,8 +47,7 @@ namespace WitchTravel4.Game
         /// <returns></returns>
         TextContent CreateAuthorText()
         {
-            TextContent authorText = new TextContent();
-            authorText = new TextContent()
+            TextContent authorText = new TextContent()
             {
                 Text = "(C) 2015 さくらもち",
                 Offset = new Vector(-132, 200),

@@ -38,9 +38,7 @@ namespace WitchTravel4.Game
 			var message = new List<TextContent>();
 			for(int i = 0; i < content.Length; i++)
 			{
-				TextContent tc = new TextContent();
-
-				tc = new TextContent
+				TextContent tc = new TextContent
 				{
 					Text = content[i],
 					Offset = new Vector(10, (i * 20) + 400),

@@ -5967,7 +5967,6 @@ namespace WitchTravel4.Game
 
 			void LaserAct(ShotState shot)
 			{
-				MapMassState[,] map = MapData.Instance.BackView;
 				shot.Size = new Size(20, 10 + shot.Pattern[0]);
 
 				shot.Pattern[0] += 4;

@@ -237,8 +237,6 @@ namespace WitchTravel4.Game
             // 更新前後のXは同じ数値だった場合
             // 逆の方向へ
 
-            Rect body = state.BodyRect;
-            MapMassState[,] back = MapData.Instance.BackView;
             if (state.Direction == Direction.Left)
             {
                 if (oldX == state.X) state.Direction = Direction.Right;

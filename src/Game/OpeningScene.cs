@@ -36,8 +36,7 @@ namespace WitchTravel4.Game
 
             for (int i = 0; i < strs.Length; i++)
             {
-                TextContent messageText = new TextContent();
-                messageText = new TextContent()
+                TextContent messageText = new TextContent()
                 {
                     Text = strs[i],
                     Offset = new Vector(10, i * 20 + 400),

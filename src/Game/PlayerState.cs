@@ -964,7 +964,6 @@ namespace WitchTravel4.Game
 
 		void MetalBoomerangAction(ShotState shot)
 		{
-			var ps = PlayerState.Instance;
 			shot.Size = SizeEx.GetMassSize(1, 1);
 
             //移動を行う

@@ -207,7 +207,7 @@ namespace WitchTravel4.Game
         void StartLoad(StageList list, int startAreaNum)
         {
             var mapData = MapData.Instance;
-            mapData.Load(list.GetHashCode(), startAreaNum);
+            mapData.Load((int)list, startAreaNum);
 
             PlayerState.Instance.SetRestartPoint(mapData.AreaNum, mapData.PlayerPosition[0]);
         }

@@ -147,7 +147,7 @@ namespace WitchTravel4.Game
             {
                 TitleMenu items = (TitleMenu)menuPanel.Children[i];
 
-                items.IsCursorVisible = selectNum == i ? true : false;
+                items.IsCursorVisible = selectNum == i;
             }
         }
 

@@ -530,7 +530,6 @@ namespace WitchTravel4.Game
             }
             private void Down()
             {
-                MapMassState[,] bmap = MapData.Instance.BackView;
                 double y = this.Y;
                 this.MoveY += 6;
                 MapObjectAction.CharaUpdataPoint(this);
@@ -539,7 +538,6 @@ namespace WitchTravel4.Game
             }
             private void Up()
             {
-                MapMassState[,] bmap = MapData.Instance.BackView;
                 double y = this.Y;
                 this.MoveY-=3;
                 MapObjectAction.CharaUpdataPoint(this);

@@ -191,8 +191,6 @@ namespace WitchTravel4.Game
 		/// </summary>
 		void DrawMapObjectPanel()
 		{
-			MapData map = MapData.Instance;
-			BitmapRenderer bitmapRender = this.bitmapRender;
 			using ( DrawingContext dc = mapObjectView.RenderOpen() )
 			{
 				PlayerState player = PlayerState.Instance;
