@@ -32,7 +32,7 @@ namespace WitchTravel4.Game
             // 著作名字
             TextContent nameText = new TextContent()
             {
-                Text = "魔法少女は４度目の旅に出る",
+                Text = Program.Name,
                 Offset = new Vector(432, 120),
                 Size = 15,
                 Brush = Brushes.Aqua

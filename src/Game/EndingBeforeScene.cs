@@ -37,7 +37,7 @@ namespace WitchTravel4.Game
 					float opacity = this.time * 5 / 100f;
 					dc.PushOpacity(opacity);
 					//一時的に画面を白くしてしまう
-					dc.DrawRectangle(Brushes.White, null, new Rect(0, 0, 430, 400));
+					dc.DrawRectangle(Brushes.White, null, new Rect(0, 0, Program.WindowWidth, Program.WindowHeight));
 					dc.Pop();
 				
 				}
@@ -49,7 +49,7 @@ namespace WitchTravel4.Game
 					float opacity = ((100 - ((this.time - 20) * 5)) / 100f);
 					dc.PushOpacity(opacity);
 					//一時的に画面を白くしてしまう
-					dc.DrawRectangle(Brushes.White, null, new Rect(0, 0, 430, 400));
+					dc.DrawRectangle(Brushes.White, null, new Rect(0, 0, Program.WindowWidth, Program.WindowHeight));
 					dc.Pop();
 				}
 				else

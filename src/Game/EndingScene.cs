@@ -41,7 +41,7 @@ namespace WitchTravel4.Game
 				TextContent tc = new TextContent
 				{
 					Text = content[i],
-					Offset = new Vector(10, (i * 20) + 400),
+					Offset = new Vector(10, (i * 20) + Program.WindowHeight),
 					Size = 12,
 					Brush = Brushes.Aqua
 				};

@@ -39,7 +39,7 @@ namespace WitchTravel4.Game
                 TextContent messageText = new TextContent()
                 {
                     Text = strs[i],
-                    Offset = new Vector(10, i * 20 + 400),
+                    Offset = new Vector(10, i * 20 + Program.WindowHeight),
                     Size = 12,
                     Brush = Brushes.Aqua
                 };

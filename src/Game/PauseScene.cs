@@ -142,7 +142,7 @@ namespace WitchTravel4.Game
 			PlayerState player = PlayerState.Instance;
 			if ( player.IsUseCheckHpHealItem )
 			{
-				player.Hp = 20;
+				player.Hp = PlayerState.Default.MaxHp;
 				player.HpHealItemCount -= 1;
 				UpdataStateView();
 				menu[ 0 ].Text = GetHpHeelItemCountString();
@@ -153,7 +153,7 @@ namespace WitchTravel4.Game
 			PlayerState player = PlayerState.Instance;
 			if ( player.IsUseCheckMpHealItem )
 			{
-				player.Mp = 100;
+				player.Mp = PlayerState.Default.MaxMp;
 				player.MpHealItemCount -= 1;
 				UpdataStateView();
 				menu[ 1 ].Text = GetMpHeelItemCountString();

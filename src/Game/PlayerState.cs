@@ -154,9 +154,9 @@ namespace WitchTravel4.Game
 		/// <summary>プレイヤーの値を初期化する便利ﾒｿｯﾄﾞ</summary>
 		public void AllReset()
 		{
-			this.Life = 5;
-			this.Hp = 20;
-			this.Mp = 100;
+			this.Life = Default.DefaultLife;
+			this.Hp = Default.MaxHp;
+			this.Mp = Default.MaxMp;
 			this.NowAreaNum = 0;
 			this.Point = new Vector(0d, 0d);
 			this.RestartAreaNum = 0;
@@ -725,7 +725,7 @@ namespace WitchTravel4.Game
 		{
 			this.deadTime = 0;
 			this.snowBoardAutoMoveX = 0;
-			this.Hp = 20;
+			this.Hp = Default.MaxHp;
 			this.NowAreaNum = this.RestartAreaNum;
 			this.Point = this.RestartPoint;
 			this.Weapon = PlayerWeapon.NormalShot;

@@ -25,8 +25,8 @@ namespace WitchTravel4.Game
                 selectNumY = 1;
             }
 
-            PlayerState.Instance.Hp = 20;
-            PlayerState.Instance.Mp = 100;
+            PlayerState.Instance.Hp = PlayerState.Default.MaxHp;
+            PlayerState.Instance.Mp = PlayerState.Default.MaxMp;
             BGMPlayer.Instance.Play(BGMList.StageSelect);
 
             this.message = CreateMessage();

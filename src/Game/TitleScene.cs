@@ -42,8 +42,8 @@ namespace WitchTravel4.Game
             var content = new Content();
 
             var list = content.Children;
-            list.Add(CreateMenuListContent(0, "はじめから", () => { SelectNewGame(); }));
-            list.Add(CreateMenuListContent(1, "つづきから", () => { SelectLoadGame(); }));
+            list.Add(CreateMenuListContent(newGame, "はじめから", () => { SelectNewGame(); }));
+            list.Add(CreateMenuListContent(loadGame, "つづきから", () => { SelectLoadGame(); }));
 
             this.Children.Add(content);
             return content;

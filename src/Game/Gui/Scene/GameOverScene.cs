@@ -16,7 +16,7 @@ namespace WitchTravel4.Game
 		public GameOverScene()
 		{
 			BGMPlayer.Instance.Play( BGMList.GameOver );
-			PlayerState.Instance.Life = 5;
+			PlayerState.Instance.Life = PlayerState.Default.DefaultLife;
 			this.Children.Add( new TextContent() { Text = "ゲームオーバー", Size = 20, Brush = Brushes.Aqua, X = 120, Y = 50 } );
 		}
 

@@ -41,7 +41,7 @@ namespace WitchTravel4.Game
 		/// <summary>
 		/// HP バーのレンダーを取得します。
 		/// </summary>
-		readonly BitmapRenderer[] hpBar = new BitmapRenderer[ 20 ];
+		readonly BitmapRenderer[] hpBar = new BitmapRenderer[ PlayerState.Default.MaxHp ];
 		/// <summary>
 		/// MP バーのレンダーを取得します。
 		/// </summary>
@@ -129,7 +129,7 @@ namespace WitchTravel4.Game
 		/// </summary>
 		void InitHpBar()
 		{
-			for ( int i = 0; i < 20; i++ )
+			for ( int i = 0; i < PlayerState.Default.MaxHp; i++ )
 				hpBar[ i ] = new BitmapRenderer();
 		}
 		/// <summary>
@@ -158,10 +158,10 @@ namespace WitchTravel4.Game
 			int hp = PlayerState.Instance.Hp;
 			int hpFrame = 0;
 			if ( hp < 8 ) hpFrame = 2;
-			else if ( hp < 20 ) hpFrame = 1;
+			else if ( hp < PlayerState.Default.MaxHp ) hpFrame = 1;
 			else hpFrame = 0;
 
-			for ( int i = 0; i < 20; i++ )
+			for ( int i = 0; i < PlayerState.Default.MaxHp; i++ )
 			{
 				BitmapRenderer bar = hpBar[ i ];
 				if ( hp > i )
@@ -335,7 +335,7 @@ namespace WitchTravel4.Game
 					BGMPlayer.Instance.Play( BGMList.StageClear );
 				else if ( clearWait == 50 )
 				{
-					if ( MapData.Instance.StageNum != 15 )
+					if ( MapData.Instance.StageNum != ( int )StageList.LastStage4 )
 					{
 						Display.Instance.Scene = new StageClearScene();
 					}
