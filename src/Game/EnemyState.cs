@@ -638,7 +638,7 @@ namespace WitchTravel4.Game
 
 		private sealed class CannonCake : EnemyState
 		{
-			BitmapRenderer[] bodyBenders = new BitmapRenderer[]
+			BitmapRenderer[] bodyRenderers = new BitmapRenderer[]
 			{
 				new BitmapRenderer(),
 				new BitmapRenderer(),
@@ -659,11 +659,11 @@ namespace WitchTravel4.Game
 				{
 					br.IsUseMask = InvincibleTime > 0;
 
-					MapObjectAction.DrawBodyArray(this, 1, 0, bodyBenders, i => new Vector(X, Y + ((i + 1) * 12)));
+					MapObjectAction.DrawBodyArray(this, 1, 0, bodyRenderers, i => new Vector(X, Y + ((i + 1) * 12)));
 
-					for (int i = 0; i < bodyBenders.Length; i++)
+					for (int i = 0; i < bodyRenderers.Length; i++)
 					{
-						bodyBenders[i].Render(dc);
+						bodyRenderers[i].Render(dc);
 					}
 				}
 				else
@@ -2452,7 +2452,7 @@ namespace WitchTravel4.Game
 		{
 			double oldX = -10;
 
-			BitmapRenderer[] bodyBenders = new BitmapRenderer[]
+			BitmapRenderer[] bodyRenderers = new BitmapRenderer[]
 			{
 				new BitmapRenderer(),
 				new BitmapRenderer(),
@@ -2471,12 +2471,12 @@ namespace WitchTravel4.Game
 				{
 					br.IsUseMask = InvincibleTime > 0;
 
-					MapObjectAction.DrawBodyArray(this, 0, 0, bodyBenders, i => new Vector(X, Y + ((i + 1) * 12)));
-					bodyBenders[0].FrameX = 1;
+					MapObjectAction.DrawBodyArray(this, 0, 0, bodyRenderers, i => new Vector(X, Y + ((i + 1) * 12)));
+					bodyRenderers[0].FrameX = 1;
 
-					for (int i = 0; i < bodyBenders.Length; i++)
+					for (int i = 0; i < bodyRenderers.Length; i++)
 					{
-						bodyBenders[i].Render(dc);
+						bodyRenderers[i].Render(dc);
 					}
 				}
 				else
@@ -2980,7 +2980,7 @@ namespace WitchTravel4.Game
 		{
 			double oldX = -10;
 
-			BitmapRenderer[] bodyBenders = new BitmapRenderer[]
+			BitmapRenderer[] bodyRenderers = new BitmapRenderer[]
 			{
 				new BitmapRenderer(),
 				new BitmapRenderer(),
@@ -3001,12 +3001,12 @@ namespace WitchTravel4.Game
 				{
 					br.IsUseMask = InvincibleTime > 0;
 
-					MapObjectAction.DrawBodyArray(this, 0, 0, bodyBenders, i => new Vector(X, Y + ((i + 1) * 12)));
-					bodyBenders[0].FrameX = 1;
+					MapObjectAction.DrawBodyArray(this, 0, 0, bodyRenderers, i => new Vector(X, Y + ((i + 1) * 12)));
+					bodyRenderers[0].FrameX = 1;
 
-					for (int i = 0; i < bodyBenders.Length; i++)
+					for (int i = 0; i < bodyRenderers.Length; i++)
 					{
-						bodyBenders[i].Render(dc);
+						bodyRenderers[i].Render(dc);
 					}
 				}
 				else

@@ -6,11 +6,11 @@ namespace WitchTravel4.Game
 	sealed class EnemyDataAttribute : ValueAttribute
 	{
 		/// <summary>
-		/// 番号から敵テーブルのデータを作成します。
+		/// 体力から敵テーブルのデータを作成します。
 		/// </summary>
-		/// <param name="num">敵番号</param>
-		public EnemyDataAttribute(int num)
-			: base(num)
+		/// <param name="hp">敵の体力</param>
+		public EnemyDataAttribute(int hp)
+			: base(hp)
 		{
 		}
 	}

@@ -23,7 +23,7 @@ namespace WitchTravel4.Game
 		/// プレイヤーが現在持っている
 		/// MP の数を取得、設定します。
 		/// </summary>
-		int nopMp;
+		int nowMp;
 
 		/// <summary>
 		/// マップビューを取得します。
@@ -139,10 +139,10 @@ namespace WitchTravel4.Game
 		{
 			// もし描画の必要があったら
 			PlayerState player = PlayerState.Instance;
-			if ( nowHp != player.Hp | nopMp != player.Mp )
+			if ( nowHp != player.Hp | nowMp != player.Mp )
 			{
 				nowHp = player.Hp;
-				nopMp = player.Mp;
+				nowMp = player.Mp;
 				using ( DrawingContext dc = RenderOpen() )
 				{
 					DrawHpBar( dc );
@@ -180,11 +180,11 @@ namespace WitchTravel4.Game
 		void DrawMpBar( DrawingContext dc )
 		{
 			int mp = PlayerState.Instance.Mp;
-			Brush brash = null;
-			if ( mp < 30 ) brash = Brushes.Red;
-			else if ( mp < 70 ) brash = Brushes.Yellow;
-			else brash = Brushes.Lime;
-			dc.DrawRectangle( brash, null, new Rect( 20, 378, mp, 15 ) );
+			Brush brush = null;
+			if ( mp < 30 ) brush = Brushes.Red;
+			else if ( mp < 70 ) brush = Brushes.Yellow;
+			else brush = Brushes.Lime;
+			dc.DrawRectangle( brush, null, new Rect( 20, 378, mp, 15 ) );
 		}
 		/// <summary>
 		/// マップオブジェクトを描画します。
