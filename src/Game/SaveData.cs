@@ -41,7 +41,7 @@ namespace WitchTravel4.Game
             if (File.Exists(fileName))
             {
                 // データを読み込み、インスタンスを再作成
-                using (FileStream fileStream = new FileStream(fileName, FileMode.Open))
+                using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                     DataContractSerializer serializer = new DataContractSerializer(typeof(SaveData));
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using WitchTravel4.Game;
 using Xunit;
 
@@ -67,6 +68,24 @@ namespace WitchTravel4.Tests
 				Assert.False(state[StageList.StarStage].IsGetSecretItem);
 				Assert.False(state[StageList.LieStage].IsStageClear);
 				Assert.Equal(16, state.Count);
+			}
+		}
+
+		[Fact]
+		public void ContinueReadsTheSaveFileThatAnotherProgramIsReading()
+		{
+			using (new WorkFolder())
+			{
+				StagePlayData.Instance.Reset();
+				StagePlayData.Instance.StageClearState[StageList.LieStage].IsStageClear = true;
+				SaveData.Save();
+				StagePlayData.Instance.Reset();
+
+				using (File.OpenRead("save.dat"))
+				{
+					Assert.True(SaveData.Load());
+				}
+				Assert.True(StagePlayData.Instance.StageClearState[StageList.LieStage].IsStageClear);
 			}
 		}
 

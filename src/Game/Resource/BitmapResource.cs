@@ -40,7 +40,7 @@ namespace WitchTravel4.Game.Resource
         {
             var path = "リソース/画像/" + name + ".png";
 
-            using (var file = File.Open(path, FileMode.Open))
+            using (var file = File.OpenRead(path))
             {
                 var image = new BitmapImage();
 
