@@ -774,7 +774,7 @@ namespace WitchTravel4.Game
             private void BeamAction(ShotState shot)
             {
                 MapMassState[,] bView = MapData.Instance.BackView;
-                for (int y = 0; y < bView.GetLength(1); y++)
+                for (int y = 0; PointEx.GetMassY(shot.Point) + y < bView.GetLength(1); y++)
                 {
                     if (bView[PointEx.GetMassX(shot.Point), PointEx.GetMassY(shot.Point) + y].Property == BackViewProperty.Wall)
                     {
