@@ -799,12 +799,12 @@ namespace WitchTravel4.Game
 				Size = SizeEx.GetMassSize(1, 2);
 				InvincibleTime -= 1;//무적
 
-				//지면체크, 포인트이동
-				MapObjectAction.CharaGravity(this);
-				MapObjectAction.CharaUpdataPoint(this);
-
 				if (!IsDead)
 				{
+					//지면체크, 포인트이동
+					MapObjectAction.CharaGravity(this);
+					MapObjectAction.CharaUpdataPoint(this);
+
 					//액션
 
 					if (frame < 70)
@@ -1125,7 +1125,7 @@ namespace WitchTravel4.Game
 
 					if (walk == 8)
 					{
-						if (br.FrameX == 1)
+						if (br.FrameX == 0)
 						{
 							br.FrameX = 1;
 						}
@@ -1210,7 +1210,7 @@ namespace WitchTravel4.Game
 
 				shot.Pattern[0]++;
 
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
@@ -1805,7 +1805,7 @@ namespace WitchTravel4.Game
 						}
 						else
 						{
-							br.Direction = Direction.Left;
+							br.Direction = Direction.Right;
 						}
 					}
 					else if (frame < 108)
@@ -2205,7 +2205,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
@@ -2436,7 +2436,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
@@ -2639,7 +2639,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
@@ -3093,7 +3093,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
@@ -3370,7 +3370,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
@@ -3701,7 +3701,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 3)
+				if (shot.Pattern[0] > 3)
 				{
 					shot.Pattern[0] = 3;
 				}
@@ -8112,7 +8112,7 @@ namespace WitchTravel4.Game
 				shot.Y += shot.Pattern[0];
 
 				shot.Pattern[0]++;
-				if (shot.Pattern[0] == 5)
+				if (shot.Pattern[0] > 5)
 				{
 					shot.Pattern[0] = 5;
 				}
